@@ -10,5 +10,9 @@ public class LoadMoreGamesScene : MonoBehaviour
 	void Start () {
         // Additive load keeps the running scene, so the promo draws over it.
         SceneManager.LoadScene("MoreGames", LoadSceneMode.Additive);
+        if (needShowFullscreenGame)
+        {
+            SceneManager.LoadScene("MoreGamesFullscreen", LoadSceneMode.Additive);
+        }
     }
 }
