@@ -56,7 +56,11 @@ static class Program
         Console.WriteLine("playAdBetweenInterfaces: " + ads.playAdBetweenInterfaces() + ", alreadyRewarded " + ads.alreadyRewarded);
         Console.WriteLine("== Ads: production ids, no id set");
         ads = StartAds(true, "", "", "");
+        // Two frames pass: the failed interstitial load is asked for again.
+        Engine.NextFrame();
+        Engine.NextFrame();
         Show("playRewardedVdeo", ads.playRewardedVdeo, ads);
+        Console.WriteLine("playAdBetweenInterfaces: " + ads.playAdBetweenInterfaces());
         Console.WriteLine("isRewardedVideoAvailable: " + ads.isRewardedVideoAvailable() + ", isRewardedVideoAvailable2: " + ads.isRewardedVideoAvailable2());
         ads.PlayAdmobVideo();
         ads.ShowAdmobInterstitial();

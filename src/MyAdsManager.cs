@@ -186,7 +186,8 @@ public class MyAdsManager : MonoBehaviour {
             bannerPosition = AdPosition.Bottom;
         }
         // admobBanner is static, so all instances share one banner reference, and each call
-        // replaces it with a new view.
+        // destroys the shown view and replaces it with a new one.
+        hideAdmobBanner();
         admobBanner = new BannerView(bannerAppId, AdSize.Banner, bannerPosition);
         AdRequest requestAdmobBanner = new AdRequest.Builder().Build();
         admobBanner.LoadAd(requestAdmobBanner);
@@ -205,13 +206,15 @@ public class MyAdsManager : MonoBehaviour {
             interstitialAppId = admobAndroidInterstitialIdTest;
         }
         admobInterstitial = new InterstitialAd(interstitialAppId);
+        // Every failed load starts another request, as for the rewarded video.
+        admobInterstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
         loadAdmobInterstitial();
     }
     void loadAdmobInterstitial() {
         AdRequest request = new AdRequest.Builder().Build();
-        // Removing before adding keeps a single handler. This method runs again after every close
-        // and every failed show, so adding alone would stack handlers and start several loads per
-        // close.
+        // Removing before adding keeps a single handler. This method runs again after every close,
+        // failed load and failed show, so adding alone would stack handlers and start several loads
+        // per close.
         admobInterstitial.OnAdClosed -= HandleOnAdClosed;
         admobInterstitial.OnAdClosed += HandleOnAdClosed;
         admobInterstitial.LoadAd(request);
@@ -230,11 +233,12 @@ public class MyAdsManager : MonoBehaviour {
     }
     
     /// <summary>
-    /// Does nothing when no banner has been loaded yet.
+    /// Does nothing when no banner is shown.
     /// </summary>
     public void hideAdmobBanner () {
         if(admobBanner!=null) {
             admobBanner.Destroy();
+            admobBanner=null;
         }
     }
     
@@ -365,6 +369,9 @@ public class MyAdsManager : MonoBehaviour {
     public void HandleOnAdClosed(object sender, EventArgs args) {
         loadAdmobInterstitial();
     }
+    public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args) {
+        loadAdmobInterstitial();
+    }
     
     /// <summary>
     /// Only the rewarded-video format is kept; other formats are only logged.
@@ -464,6 +471,7 @@ public class MyAdsManager : MonoBehaviour {
         if(showAds%2==0) {
             // Cleared so a video shown here as an interstitial never sets alreadyRewarded.
             rewardUser=0;
+            isPlayed=true;
             // showAdmobInterstitialEvery is a divisor and must be nonzero. With 4, AdMob is tried
             // when interstitialShowCount is 0, 4 or 8; other counts fall through to Fyber,
             // AdColony, then Vungle.
@@ -479,9 +487,11 @@ public class MyAdsManager : MonoBehaviour {
             else if(isVungleAvailable()) {
                 PlayVungleVideo();
             }
+            else {
+                isPlayed=false;
+            }
             // The counter advances on every showing turn, even when no network had an ad.
             interstitialShowCount++;
-            isPlayed=true;
         }
         Debug.Log("Myads : playAdBetweenInterfaces");
         showAds++;

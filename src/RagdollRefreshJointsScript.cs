@@ -65,6 +65,8 @@ public class RagdollRefreshJointsScript : MonoBehaviour {
 	
 	public void DisablePhysic () {
 		RecursePhysicsOffOn(transform, false);
+
+		animator.enabled = true;
 	}
 	
 	private void RecursePhysicsOffOn (Transform obj, bool value) {
@@ -75,7 +77,6 @@ public class RagdollRefreshJointsScript : MonoBehaviour {
 				rigidbody.bodyType = RigidbodyType2D.Dynamic;
 			}
 			else {
-				// DisablePhysic leaves the animator disabled.
 				rigidbody.bodyType = RigidbodyType2D.Kinematic;
 			}
 		}

@@ -1,6 +1,8 @@
 // Stand-in for the Google Mobile Ads (AdMob) plugin: no ad is fetched or shown. An ad asked for with an id
 // that is set loads at once, and one that is shown plays to its end at once, raising the events of a full view.
+// An interstitial asked for with an empty id fails a frame later.
 using System;
+using System.Collections;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -74,13 +76,31 @@ namespace GoogleMobileAds.Api
         readonly string adUnitId;
         bool loaded;
         public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
         public InterstitialAd(string adUnitId)
         {
             this.adUnitId = adUnitId;
         }
 
-        public void LoadAd(AdRequest request) => loaded = !string.IsNullOrEmpty(adUnitId);
+        public void LoadAd(AdRequest request)
+        {
+            loaded = !string.IsNullOrEmpty(adUnitId);
+            if (!loaded)
+            {
+                Engine.coroutines.Add(FailToLoad());
+            }
+        }
+
+        /// <summary>
+        /// A failed request is answered a frame later, as the network's answer comes.
+        /// </summary>
+        IEnumerator FailToLoad()
+        {
+            Debug.Log("AdMob: interstitial failed to load");
+            OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "no ad unit id" });
+            yield break;
+        }
 
         public bool IsLoaded() => loaded;
 
@@ -122,6 +142,6 @@ namespace GoogleMobileAds.Api
             }
         }
 
-        public void Destroy() => Debug.Log("AdMob: banner removed");
+        public void Destroy() => Debug.Log("AdMob: banner removed from " + position);
     }
 }

@@ -45,6 +45,14 @@ public class MyAdsManagerTests : PlayTest
     }
 
     [Fact]
+    public void FailedInterstitialLoadIsAskedForAgain()
+    {
+        StartAds(true);
+        Assert.Contains("AdMob: interstitial failed to load", Output(Engine.NextFrame));
+        Assert.Contains("AdMob: interstitial failed to load", Output(Engine.NextFrame));
+    }
+
+    [Fact]
     public void RewardedVideoPlaysAdmobOnItsTurnsAndRewards()
     {
         MyAdsManager ads = StartAds(false);
@@ -143,9 +151,12 @@ public class MyAdsManagerTests : PlayTest
         MyAdsManager ads = StartAds(false);
         Assert.Equal("", Output(ads.hideAdmobBanner));
         Assert.Contains("AdMob: banner shown at Top", Output(ads.showAdmobBanner));
-        Assert.Contains("AdMob: banner shown at Bottom", Output(() => ads.LoadAdmobBanner("bottom")));
+        string output = Output(() => ads.LoadAdmobBanner("bottom"));
+        Assert.Contains("AdMob: banner removed from Top", output);
+        Assert.Contains("AdMob: banner shown at Bottom", output);
         Assert.Contains("AdMob: banner shown at Top", Output(() => ads.LoadAdmobBanner("Bottom")));
-        Assert.Contains("AdMob: banner removed", Output(ads.hideAdmobBanner));
+        Assert.Contains("AdMob: banner removed from Top", Output(ads.hideAdmobBanner));
+        Assert.Equal("", Output(ads.hideAdmobBanner));
     }
 
     [Fact]

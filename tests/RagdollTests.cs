@@ -33,7 +33,7 @@ public class RagdollTests : PlayTest
     }
 
     [Fact]
-    public void EnablePhysicStopsTheAnimatorAndDisablePhysicLeavesItStopped()
+    public void EnablePhysicStopsTheAnimatorAndDisablePhysicStartsItAgain()
     {
         RagdollRefreshJointsScript ragdoll = Ragdoll(1);
         ragdoll.EnablePhysic();
@@ -41,6 +41,6 @@ public class RagdollTests : PlayTest
         Assert.False(root.GetComponent<Animator>().enabled);
         ragdoll.DisablePhysic();
         Assert.Equal(RigidbodyType2D.Kinematic, hand.GetComponent<Rigidbody2D>().bodyType);
-        Assert.False(root.GetComponent<Animator>().enabled);
+        Assert.True(root.GetComponent<Animator>().enabled);
     }
 }
