@@ -107,8 +107,7 @@ public class MyAdsManager : MonoBehaviour {
         InitAdmobInterstitial();
     
         //VUNGLE
-        string vungleAppId = string.Empty;
-        vungleAppId = vungleAndroidAppId;
+        string vungleAppId = vungleAndroidAppId;
     Dictionary<string, bool> placements = new Dictionary<string, bool>
             {
                 { this.vunglePlacementId, false }
@@ -177,7 +176,7 @@ public class MyAdsManager : MonoBehaviour {
         }
         else
         {
-            bannerAppId = admobAndroidBannerIdTest;;
+            bannerAppId = admobAndroidBannerIdTest;
         }
         AdPosition bannerPosition = AdPosition.Top;
         // The match is exact and case-sensitive; any other value gives a top banner.
@@ -475,7 +474,7 @@ public class MyAdsManager : MonoBehaviour {
             // showAdmobInterstitialEvery is a divisor and must be nonzero. With 4, AdMob is tried
             // when interstitialShowCount is 0, 4 or 8; other counts fall through to Fyber,
             // AdColony, then Vungle.
-            if(admobInterstitial.IsLoaded()==true && interstitialShowCount%showAdmobInterstitialEvery==0) {
+            if(admobInterstitial.IsLoaded() && interstitialShowCount%showAdmobInterstitialEvery==0) {
                 ShowAdmobInterstitial();
             }
             else if(fyberRewardedVideoAd!=null) {
@@ -556,7 +555,7 @@ public class MyAdsManager : MonoBehaviour {
         bool isAvailable = false;
         // Order and conditions match playRewardedVdeo, so a true result means that method has a
         // network to play.
-        if (admobRewardBasedVideo.IsLoaded()==true && videoShowCount%showAdmobInterstitialEvery==0) {
+        if (admobRewardBasedVideo.IsLoaded() && videoShowCount%showAdmobInterstitialEvery==0) {
             isAvailable=true;
         }
         else if(isVungleAvailable()) {
