@@ -16,7 +16,7 @@ public class RagdollRefreshJointsScript : MonoBehaviour {
 		if(hingeJoint) {
 			JointAngleLimits2D temp = hingeJoint.limits;
 			
-			float angle = obj.transform.localEulerAngles.z;
+			float angle = obj.localEulerAngles.z;
 			
 			// Limits are stored relative to the joint's rest pose; adding the current local z
 			// angle re-bases them to the pose at Awake, e.g. limits -30..45 at angle 350 become
